@@ -1,0 +1,9 @@
+namespace City.Models;
+
+/// <summary>Уровень события в журнале мониторинга.</summary>
+public enum EventLevel
+{
+    Info,
+    Warning,
+    Alarm
+}
