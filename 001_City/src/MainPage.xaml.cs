@@ -1,6 +1,5 @@
 using System;
 using Xamarin.Forms;
-using Xamarin.Forms.PlatformConfiguration.UWPSpecific;
 using SkiaSharp;
 using SkiaSharp.Views.Forms;
 using Syncfusion.ListView.XForms;

@@ -34,7 +34,7 @@ namespace City.Helpers
                 {
                     // Flat listing returns blobs in nested virtual folders as blobs rather than
                     // directory entries.
-                    var response = await container.ListBlobsSegmentedAsync(prefix: prefix, useFlatBlobListing: true, details: blobListingDetails, maxResults: maxresultsPerQuery, currentToken: continuationToken, options: null, operationContext: null);
+                    var response = await container.ListBlobsSegmentedAsync(prefix: prefix, useFlatBlobListing: true, blobListingDetails: blobListingDetails, maxResults: maxresultsPerQuery, currentToken: continuationToken, options: null, operationContext: null);
                     // A null token ends the loop; each call fetches one page of up to
                     // maxresultsPerQuery items.
                     continuationToken = response?.ContinuationToken;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Microsoft.WindowsAzure.MobileServices;
 using Newtonsoft.Json.Linq;
 using System.Threading.Tasks;
-using Microsoft.WindowsAzure.MobileServices.Sync;
 using City.Models;
 
 namespace City.Helpers

@@ -62,40 +62,4 @@ namespace City.Models
             }
         }
     }
-
-    /// <summary>
-    /// Property names are lowercase and snake case so they match the JSON field names of a place
-    /// autocomplete response.
-    /// </summary>
-    public class GoogleCityClasses
-    {
-        public class MatchedSubstring
-        {
-            public int length { get; set; }
-            public int offset { get; set; }
-        }
-
-        public class Term
-        {
-            public int offset { get; set; }
-            public string value { get; set; }
-        }
-
-        public class Prediction
-        {
-            public string description { get; set; }
-            public string id { get; set; }
-            public List<MatchedSubstring> matched_substrings { get; set; }
-            public string place_id { get; set; }
-            public string reference { get; set; }
-            public List<Term> terms { get; set; }
-            public List<string> types { get; set; }
-        }
-
-        public class GoogleCity
-        {
-            public List<Prediction> predictions { get; set; }
-            public string status { get; set; }
-        }
-    }
 }

@@ -46,7 +46,7 @@ namespace City.Views
            
         }
 
-        private void SfTabView_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void SfTabView_SelectionChanged(object sender, Syncfusion.XForms.TabView.SelectionChangedEventArgs e)
         {
             this.Title = e.Name;
             // The Settings tab has no data to reload; every other tab calls LoadData each time it

@@ -18,7 +18,7 @@ namespace City.Views
             // Bindings and the handler below share this one view model.
             BindingContext = ManageMyCitiesViewModel;
         }
-        private void SfAutoComplete_ValueChanged(object sender, ValueChangedEventArgs e)
+        private void SfAutoComplete_ValueChanged(object sender, Syncfusion.SfAutoComplete.XForms.ValueChangedEventArgs e)
         {
             // Text under three characters or containing a comma never triggers a lookup, so
             // suggestions keep their previous contents.

@@ -1,4 +1,3 @@
-using City.Services.Location;
 using City.ViewModels;
 using Syncfusion.SfAutoComplete.XForms;
 using Xamarin.Forms;

@@ -39,6 +39,7 @@ namespace City.Views
             InitializeComponent();
             QuestionDetailsViewModel = new ViewModels.QuestionDetailsViewModel(_selectedQuestion);
             BindingContext = QuestionDetailsViewModel;
+            SetToolbarItemVisibility();
 
 
         }
@@ -46,18 +47,18 @@ namespace City.Views
         /// <summary>
         /// e.Parameter is the row's Answer, passed by the CommandParameter "{Binding .}".
         /// </summary>
-        private void OnVoteUpClick(object sender, TappedEventArgs e)
+        private void OnVoteUpClick(object sender, EventArgs e)
         {
             if(QuestionDetailsViewModel != null)
             {
-                QuestionDetailsViewModel.VoteUpCommandClick((Answer)e.Parameter);
+                QuestionDetailsViewModel.VoteUpCommandClick((Answer)((TappedEventArgs)e).Parameter);
             }
         }
-        private void OnVoteDownClick(object sender, TappedEventArgs e)
+        private void OnVoteDownClick(object sender, EventArgs e)
         {
             if (QuestionDetailsViewModel != null)
             {
-                QuestionDetailsViewModel.VoteDownCommandClick((Answer)e.Parameter);
+                QuestionDetailsViewModel.VoteDownCommandClick((Answer)((TappedEventArgs)e).Parameter);
             }
         }
 
@@ -68,9 +69,9 @@ namespace City.Views
             // The spinner is cleared as soon as LoadAnswers returns.
             pullToRefresh.IsRefreshing = false;
         }
-        private void TapGestureRecognizer_Tapped(object sender, TappedEventArgs e)
+        private void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
-            QuestionDetailsViewModel.NavigateToUserProfile((User)e.Parameter);
+            QuestionDetailsViewModel.NavigateToUserProfile((User)((TappedEventArgs)e).Parameter);
         }
 
         private void Delete()
@@ -83,14 +84,14 @@ namespace City.Views
             // Close the swipe view whether or not the command was allowed to run.
             listAnswers.ResetSwipe(false);
         }
-        private void ListView_SwipeStarted(object sender, SwipeStartedEventArgs e)
+        private void ListView_SwipeStarted(object sender, Syncfusion.ListView.XForms.SwipeStartedEventArgs e)
         {
             // Clear the index when a new swipe begins so that Delete never acts on a row from an
             // earlier, finished swipe.
             itemIndex = -1;
         }
 
-        private void ListView_SwipeEnded(object sender, SwipeEndedEventArgs e)
+        private void ListView_SwipeEnded(object sender, Syncfusion.ListView.XForms.SwipeEndedEventArgs e)
         {
             // Record the swiped row; Delete passes this index to DeleteAnswerCommand, which also
             // receives -1 if no swipe has finished.

@@ -1,5 +1,4 @@
 using City.Models;
-using City.Resources.ExtraResources;
 using City.ViewModels;
 using FFImageLoading.Forms;
 using System;
