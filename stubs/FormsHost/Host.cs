@@ -43,6 +43,15 @@ namespace FormsHost
             }
             HasQuit = false;
             var app = new City.App();
+            // The pages the app shows are on screen, so the alerts they raise reach the host.
+            app.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName != nameof(Application.MainPage))
+                    return;
+                foreach (var page in app.MainPage.Navigation.NavigationStack.Append(app.MainPage))
+                    page.IsPlatformEnabled = true;
+                app.MainPage.DescendantAdded += (s, d) => { if (d.Element is Page page) page.IsPlatformEnabled = true; };
+            };
             Application.SetCurrentApplication(app);
             app.SendStart();
             return app;

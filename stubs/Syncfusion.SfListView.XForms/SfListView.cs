@@ -1,5 +1,5 @@
 // Stand-in for Syncfusion's SfListView (not served here). It draws nothing: it holds what the XAML sets and
-// binds, raises SelectionChanged when a caller sets SelectedItem, and Swipe(index) swipes a row as a user
+// binds, raises SelectionChanged when a caller selects a row, and Swipe(index) swipes a row as a user
 // would, building the row's LeftSwipeTemplate into SwipeView.
 using System.Collections;
 using System.Windows.Input;
@@ -10,8 +10,7 @@ namespace Syncfusion.ListView.XForms
     public class SfListView : View
     {
         public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(SfListView));
-        public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(SfListView), null, BindingMode.TwoWay,
-            propertyChanged: (b, o, n) => ((SfListView)b).OnSelectedItemChanged(o, n));
+        public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(SfListView), null, BindingMode.TwoWay);
         public static readonly BindableProperty LoadMoreCommandProperty = BindableProperty.Create(nameof(LoadMoreCommand), typeof(ICommand), typeof(SfListView));
         public static readonly BindableProperty LoadMoreCommandParameterProperty = BindableProperty.Create(nameof(LoadMoreCommandParameter), typeof(object), typeof(SfListView));
         public static readonly BindableProperty IsBusyProperty = BindableProperty.Create(nameof(IsBusy), typeof(bool), typeof(SfListView), false);
@@ -53,11 +52,15 @@ namespace Syncfusion.ListView.XForms
 
         public void ResetSwipe(bool animated = true) => SwipeView = null;
 
-        void OnSelectedItemChanged(object oldItem, object newItem)
+        /// <summary>A user's tap on a row: selects it and raises SelectionChanged, unless SelectionMode is None.</summary>
+        public void Select(object item)
         {
+            if (SelectionMode == SelectionMode.None)
+                return;
             var e = new ItemSelectionChangedEventArgs();
-            if (oldItem != null) e.RemovedItems.Add(oldItem);
-            if (newItem != null) e.AddedItems.Add(newItem);
+            if (SelectedItem != null) e.RemovedItems.Add(SelectedItem);
+            e.AddedItems.Add(item);
+            SelectedItem = item;
             SelectionChanged?.Invoke(this, e);
         }
     }

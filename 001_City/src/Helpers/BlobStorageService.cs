@@ -14,7 +14,7 @@ namespace City.Helpers
     /// </summary>
     public static class BlobStorageService
     {
-        private static readonly CloudStorageAccount _cloudStorageAccount = CloudStorageAccount.Parse("DefaultEndpointsProtocol=https;AccountName=<storage-account-name>;AccountKey=<storage-account-key>;EndpointSuffix=core.windows.net");
+        private static readonly CloudStorageAccount _cloudStorageAccount = CloudStorageAccount.Parse(Environment.GetEnvironmentVariable("CITY_STORAGE_CONNECTION") ?? "DefaultEndpointsProtocol=https;AccountName=<storage-account-name>;AccountKey=<storage-account-key>;EndpointSuffix=core.windows.net");
         private static readonly CloudBlobClient _blobClient = _cloudStorageAccount.CreateCloudBlobClient();
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace City.Helpers
         /// One shared client for the whole app; every table below is bound to it, so it must be
         /// initialised before them, which field order guarantees.
         /// </summary>
-        public static readonly MobileServiceClient MobileService = new MobileServiceClient("https://mobile-backend.example/");
+        public static readonly MobileServiceClient MobileService = new MobileServiceClient(Environment.GetEnvironmentVariable("CITY_BACKEND_URL") ?? "https://mobile-backend.example/");
         private static IMobileServiceTable<Answer> answerTable= ServiceHelper.MobileService.GetTable<Answer>();
         private static IMobileServiceTable<Models.City> cityTable = ServiceHelper.MobileService.GetTable<Models.City>();
         private static IMobileServiceTable<Question> questionTable = ServiceHelper.MobileService.GetTable<Question>();

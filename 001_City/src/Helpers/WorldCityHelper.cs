@@ -20,7 +20,7 @@ namespace City.Helpers
             TaskCompletionSource<List<Models.City>> tcs = new TaskCompletionSource<List<Models.City>>();
             using (var client = new HttpClient())
             {
-                client.BaseAddress = new Uri("https://maps.googleapis.com/maps/api/place/autocomplete/");
+                client.BaseAddress = new Uri(Environment.GetEnvironmentVariable("CITY_PLACES_URL") ?? "https://maps.googleapis.com/maps/api/place/autocomplete/");
                 // The search term is inserted without URL encoding, so spaces or '&' in it change
                 // the query.
                 HttpResponseMessage response = await client.GetAsync($"json?input={searchTerm}&types=(cities)&key=YOUR_GOOGLE_PLACES_API_KEY&types=geocode" );
