@@ -107,7 +107,7 @@ namespace FormsHost
             public string GetMD5Hash(string input) => GetHash(input);
             public Color GetNamedColor(string name) => Color.Default;
             public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => new HttpClient().GetStreamAsync(uri, cancellationToken);
-            public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+            public IIsolatedStorageFile GetUserStoreForApplication() => new AppStorage();
             public void OpenUriAction(Uri uri) => Console.WriteLine($"[OpenUri] {uri}");
             public void QuitApplication() => HasQuit = true;
             public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest();
@@ -126,6 +126,19 @@ namespace FormsHost
                 Timer timer = null;
                 timer = new Timer(_ => { if (!callback()) timer.Dispose(); }, null, interval, interval);
             }
+        }
+
+        /// <summary>The app's own storage (image cache), a folder beside the properties file.</summary>
+        class AppStorage : IIsolatedStorageFile
+        {
+            static string Full(string path) => Path.Combine(Path.GetDirectoryName(Path.GetFullPath(PropertiesFile)), "storage", path);
+
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult<DateTimeOffset>(File.GetLastWriteTimeUtc(Full(path)));
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
         }
 
         class NoTicker : Ticker

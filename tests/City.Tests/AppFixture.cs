@@ -22,6 +22,7 @@ public sealed class AppFixture : IDisposable
         var url = backend.Urls.First() + "/";
         Environment.SetEnvironmentVariable("CITY_BACKEND_URL", url);
         Environment.SetEnvironmentVariable("CITY_PLACES_URL", url + "places/");
+        Environment.SetEnvironmentVariable("CITY_STORAGE_CONNECTION", Environment.GetEnvironmentVariable("CITY_STORAGE_CONNECTION") ?? "UseDevelopmentStorage=true");
         Host.PropertiesFile = Path.Combine(Path.GetTempPath(), $"city-tests-{Guid.NewGuid():N}.json");
     }
 
@@ -64,7 +65,7 @@ public static class Driver
     {
         UserDialogs.Instance.Shown.Clear();
         action();
-        Until(() => UserDialogs.Instance.Shown.Contains(message), message);
+        Until(() => UserDialogs.Instance.Shown.Any(s => s.Contains(message)), message);
     }
 
     public static IEnumerable<T> Find<T>(Element root) =>

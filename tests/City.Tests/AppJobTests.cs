@@ -291,6 +291,35 @@ public class AppJobTests
     }
 
     [Fact]
+    public void ProfilePicture_GalleryUploadsToBlobStorage_NoCamera()
+    {
+        SignIn("Yan");
+        var gallery = Directory.CreateTempSubdirectory().FullName;
+        var png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
+        File.WriteAllBytes(Path.Combine(gallery, "me.png"), png);
+        Environment.SetEnvironmentVariable("CITY_GALLERY", gallery);
+        var page = new UserProfile(App.CurrentUser);
+        var user = page.UserProfileViewModel.CurrentUser;
+        var edit = (IMenuItemController)page.ToolbarItems.Single();
+        edit.Activate();
+        var image = page.FindByName<FFImageLoading.Forms.CachedImage>("imgUserProfile");
+
+        UserDialogs.Instance.ActionSheetAnswers.Enqueue("Camera");
+        Refused(() => Tap(image), "No Camera");
+        UserDialogs.Instance.ActionSheetAnswers.Enqueue("Gallery");
+        Tap(image);
+        Until(() => user.Image.StartsWith("http"), "picture uploaded");
+        edit.Activate();
+        Until(() => ServiceHelper.GetUpdatedUserDetails(user.Id).Result.Image == user.Image, "picture saved");
+
+        var account = Microsoft.WindowsAzure.Storage.CloudStorageAccount.Parse(Environment.GetEnvironmentVariable("CITY_STORAGE_CONNECTION"));
+        var blob = account.CreateCloudBlobClient().GetBlobReferenceFromServerAsync(new Uri(user.Image)).Result;
+        var stored = new byte[png.Length];
+        blob.DownloadToByteArrayAsync(stored, 0).Wait();
+        Assert.Equal(png, stored);
+    }
+
+    [Fact]
     public void ManageCities_SearchPickAndSave()
     {
         SignIn("Ned");
