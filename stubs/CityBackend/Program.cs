@@ -28,14 +28,14 @@ namespace CityBackend
             app.MapGet("api/User/GetUpdatedUserDetails/", (string userId) => store.UserDetails(userId));
 
             app.MapGet("api/Question/GetQuestionsForCity/", (string cityGoogleId) => store.Questions(q => q.City?.GoogleId == cityGoogleId));
-            app.MapGet("api/Question/GetMyQuestions/", (string userId) => store.Questions(q => q.AskedById == userId));
-            app.MapGet("api/Question/GetFavouriteQuestions/", (string userId) => store.Questions(q => store.Likes(q.Id, userId)));
-            app.MapGet("api/Question/GetUserLikeValue/", (string userId, string questionId) => store.Likes(questionId, userId));
+            app.MapGet("api/Question/GetMyQuestions/", (string userId) => store.Known(userId, null, () => store.Questions(q => q.AskedById == userId)));
+            app.MapGet("api/Question/GetFavouriteQuestions/", (string userId) => store.Known(userId, null, () => store.Questions(q => store.Likes(q.Id, userId))));
+            app.MapGet("api/Question/GetUserLikeValue/", (string userId, string questionId) => store.Known(userId, questionId, () => store.Likes(questionId, userId)));
             app.MapPost("api/Question/PostNewQuestion/", (QuestionRec body) => store.PostQuestion(body));
             app.MapPost("api/Question/LikeQuestion/", (LikeRec body) => store.ToggleLike(body.Question?.Id, body.LikedByUser?.Id));
             app.MapGet("api/Question/DeleteQuestion/", (string questionId) => store.DeleteQuestion(questionId));
 
-            app.MapGet("api/Answer/GetAnswersForQuestion/", (string questionId) => store.Answers(questionId));
+            app.MapGet("api/Answer/GetAnswersForQuestion/", (string questionId) => store.Known(null, questionId, () => store.Answers(questionId)));
             app.MapPost("api/Answer/PostNewAnswer/", (AnswerRec body) => store.PostAnswer(body));
             app.MapPost("api/Answer/VoteUpAnswer/", (VoteRec body) => store.Vote(body.AnswerId, body.UserId, 1));
             app.MapPost("api/Answer/VoteDownAnswer/", (VoteRec body) => store.Vote(body.AnswerId, body.UserId, -1));
@@ -246,10 +246,19 @@ namespace CityBackend
             }
         }
 
-        public IResult Answers(string questionId)
+        public List<AnswerRec> Answers(string questionId)
         {
             lock (gate)
-                return Results.Json(answers.Where(a => a.QuestionId == questionId).Select(CurrentAnswer).ToList());
+                return answers.Where(a => a.QuestionId == questionId).Select(CurrentAnswer).ToList();
+        }
+
+        /// <summary>The answer, or 404 when the user or the question named is not held.</summary>
+        public IResult Known(string userId, string questionId, Func<object> answer)
+        {
+            lock (gate)
+                return (userId == null || users.ContainsKey(userId)) && (questionId == null || questions.Any(q => q.Id == questionId))
+                    ? Results.Json(answer())
+                    : Results.NotFound();
         }
 
         AnswerRec CurrentAnswer(AnswerRec a) => new()

@@ -340,6 +340,7 @@ public class AppJobTests
         Host.AlertAnswers.Enqueue(false);
         Assert.True(dashboard.SendBackButtonPressed());
         Assert.False(Host.HasQuit);
+        Assert.Same(dashboard, Top);
         Host.AlertAnswers.Enqueue(true);
         dashboard.SendBackButtonPressed();
         Until(() => Host.HasQuit, "quit");

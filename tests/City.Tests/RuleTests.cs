@@ -131,12 +131,13 @@ public class RuleTests
         Assert.Equal(1, answer.Question.AnswerCount);
 
         Assert.True(ServiceHelper.DeleteQuestion(question.Id).Result);
-        Assert.Empty(ServiceHelper.GetAnswersForQuestion(question.Id).Result);
         Assert.Empty(ServiceHelper.GetFavouriteQuestions(user.Id).Result);
         Assert.Equal(0, ServiceHelper.GetUpdatedUserDetails(user.Id).Result.NumberOfAnswers);
         Assert.False(ServiceHelper.DeleteQuestion(question.Id).Result);
+        Assert.Null(ServiceHelper.GetAnswersForQuestion(question.Id).Result);
         Assert.False(ServiceHelper.DeleteAnswer(answer.Id).Result);
         Assert.Null(ServiceHelper.GetUpdatedUserDetails("nobody").Result);
+        Assert.Null(ServiceHelper.GetMyQuestions("nobody").Result);
         Assert.Null(ServiceHelper.VoteUpAnswer(new AnswerVotes { AnswerId = answer.Id, UserId = user.Id }).Result);
     }
 }
