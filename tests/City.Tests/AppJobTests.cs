@@ -101,7 +101,7 @@ public class AppJobTests
         Refused(() => vm.GetStartedCommand.Execute(null), "Please select a city.");
 
         vm.SelectedCity = new Models.City { Name = "Lyon", Country = "France", GoogleId = "lyon-test" };
-        vm.GetStartedCommand.Execute(null);
+        Top.FindByName<SfAutoComplete>("cityAutoComplete").Complete();
         Until(() => Top is Dashboard);
         Assert.Equal("lyon-test", ServiceHelper.GetUpdatedUserDetails(App.CurrentUser.Id).Result.City.GoogleId);
     }

@@ -44,9 +44,9 @@ namespace City.Views
         {
             // Finishing the city entry runs the same command as the start button, and only when
             // the command allows it.
-            if (LoginStep2ViewModel.GetStartedCommand.CanExecute(true))
+            if (LoginStep2ViewModel.GetStartedCommand.CanExecute(null))
             {
-                LoginStep2ViewModel.GetStartedCommand.Execute(e);
+                LoginStep2ViewModel.GetStartedCommand.Execute(null);
             }
         }
     }
