@@ -13,7 +13,7 @@ wait_port() {
 start_azurite() {
   [ -x node_modules/.bin/azurite-blob ] || npm ci --no-audit --no-fund --loglevel=error
   local data; data=$(mktemp -d)
-  node_modules/.bin/azurite-blob --blobHost 127.0.0.1 --blobPort "$AZURITE_PORT" --location "$data" --silent --skipApiVersionCheck > /dev/null &
+  node_modules/.bin/azurite-blob --blobHost 127.0.0.1 --blobPort "$AZURITE_PORT" --location "$data" --silent --skipApiVersionCheck --disableTelemetry > /dev/null &
   AZURITE_PID=$!
   wait_port "$AZURITE_PORT"
   node - "$CITY_STORAGE_CONNECTION" <<'JS'
