@@ -1,4 +1,6 @@
 using System;
+using System.Security.Cryptography;
+using System.Text;
 using City.Models;
 using City.Models.Dtos;
 using City.Services;
@@ -14,16 +16,23 @@ public class AuthController : ControllerBase
     private static readonly TimeSpan TokenLifetime = TimeSpan.FromHours(8);
 
     private readonly IDemoSessionService _sessions;
+    private readonly IConfiguration _configuration;
 
-    public AuthController(IDemoSessionService sessions) => _sessions = sessions;
+    public AuthController(IDemoSessionService sessions, IConfiguration configuration)
+    {
+        _sessions = sessions;
+        _configuration = configuration;
+    }
 
-    /// <summary>Вход демо-оператором (роль «Старший оператор»). Пароль из запроса принимается без сохранения.</summary>
+    /// <summary>Вход оператором (роль «Старший оператор»). Пароль сверяется с настройкой CITY_OPERATOR_PASSWORD; без неё вход по паролю закрыт.</summary>
     [HttpPost("login")]
     [ProducesResponseType(typeof(AuthResponse), StatusCodes.Status200OK)]
     [ProducesResponseType(StatusCodes.Status401Unauthorized)]
     public ActionResult<AuthResponse> Login([FromBody] LoginRequest body)
     {
-        if (string.IsNullOrWhiteSpace(body.Password))
+        var password = _configuration["CITY_OPERATOR_PASSWORD"];
+        if (string.IsNullOrWhiteSpace(body.Password) || string.IsNullOrEmpty(password) ||
+            !CryptographicOperations.FixedTimeEquals(Encoding.UTF8.GetBytes(body.Password), Encoding.UTF8.GetBytes(password)))
             return Unauthorized();
         var role = UserRole.So.ToString();
         var token = _sessions.CreateSession(isDemo: false, role, TokenLifetime);
