@@ -9,7 +9,7 @@ namespace City.Helpers
 {
     /// <summary>
     /// Static gateway to the backend custom APIs. Each call posts or queries one route and maps a
-    /// faulted request to null or false instead of throwing.
+    /// faulted or cancelled request to null or false instead of throwing.
     /// </summary>
     public class ServiceHelper
     {
@@ -32,7 +32,7 @@ namespace City.Helpers
         #region User Actions
         /// <summary>
         /// Posts the user as JSON to User/Register/. Returns the server's user, or null if the call
-        /// faulted.
+        /// faulted or was cancelled.
         /// </summary>
         public static async Task<User> RegisterUser(User user)
         {
@@ -44,13 +44,12 @@ namespace City.Helpers
                 await MobileService.InvokeApiAsync("User/Register/", j)
                     .ContinueWith(t =>
                     {
-                        // Only RanToCompletion and Faulted set a result; a cancelled call leaves
-                        // the source unset, so the Result read at the end would block.
+                        // Every ending sets a result, so the Result read at the end never blocks.
                         if (t.Status == TaskStatus.RanToCompletion)
                         {
                             tcs.SetResult(t.Result.ToObject<User>());
                         }
-                        if (t.Status == TaskStatus.Faulted)
+                        else
                         {
                             // Failure is reported as null rather than as an exception, so callers
                             // must check for null.
@@ -88,7 +87,7 @@ namespace City.Helpers
                         {
                             tcs.SetResult(t.Result.ToObject<User>());
                         }
-                        if (t.Status == TaskStatus.Faulted)
+                        else
                         {
                             tcs.SetResult(null);
                         }
@@ -121,7 +120,7 @@ namespace City.Helpers
                         {
                             tcs.SetResult(t.Result.ToObject<User>());
                         }
-                        if (t.Status == TaskStatus.Faulted)
+                        else
                         {
                             tcs.SetResult(null);
                         }
@@ -153,7 +152,7 @@ namespace City.Helpers
                         {
                             tcs.SetResult(t.Result.ToObject<User>());
                         }
-                        if (t.Status == TaskStatus.Faulted)
+                        else
                         {
                             tcs.SetResult(null);
                         }
@@ -192,7 +191,7 @@ namespace City.Helpers
                         {
                             tcs.SetResult(t.Result.ToObject<List<Question>>());
                         }
-                        if (t.Status == TaskStatus.Faulted)
+                        else
                         {
                             tcs.SetResult(null);
                         }
@@ -224,7 +223,7 @@ namespace City.Helpers
                         {
                             tcs.SetResult(t.Result.ToObject<Question>());
                         }
-                        if (t.Status == TaskStatus.Faulted)
+                        else
                         {
                             tcs.SetResult(null);
                         }
@@ -257,7 +256,7 @@ namespace City.Helpers
                         {
                             tcs.SetResult(t.Result.ToObject<Question>());
                         }
-                        if (t.Status == TaskStatus.Faulted)
+                        else
                         {
                             tcs.SetResult(null);
                         }
@@ -295,7 +294,7 @@ namespace City.Helpers
                         {
                             tcs.SetResult(t.Result.ToObject<List<Answer>>());
                         }
-                        if (t.Status == TaskStatus.Faulted)
+                        else
                         {
                             tcs.SetResult(null);
                         }
@@ -330,7 +329,7 @@ namespace City.Helpers
                         {
                             tcs.SetResult(t.Result.ToObject<List<Question>>());
                         }
-                        if (t.Status == TaskStatus.Faulted)
+                        else
                         {
                             tcs.SetResult(null);
                         }
@@ -365,7 +364,7 @@ namespace City.Helpers
                         {
                             tcs.SetResult(t.Result.ToObject<List<Question>>());
                         }
-                        if (t.Status == TaskStatus.Faulted)
+                        else
                         {
                             tcs.SetResult(null);
                         }
@@ -400,7 +399,7 @@ namespace City.Helpers
                         {
                             tcs.SetResult(true);
                         }
-                        if (t.Status == TaskStatus.Faulted)
+                        else
                         {
                             tcs.SetResult(false);
                         }
@@ -432,7 +431,7 @@ namespace City.Helpers
                         {
                             tcs.SetResult(t.Result.ToObject<Answer>());
                         }
-                        if (t.Status == TaskStatus.Faulted)
+                        else
                         {
                             tcs.SetResult(null);
                         }
@@ -464,7 +463,7 @@ namespace City.Helpers
                         {
                             tcs.SetResult(t.Result.ToObject<Answer>());
                         }
-                        if (t.Status == TaskStatus.Faulted)
+                        else
                         {
                             tcs.SetResult(null);
                         }
@@ -496,7 +495,7 @@ namespace City.Helpers
                         {
                             tcs.SetResult(t.Result.ToObject<Answer>());
                         }
-                        if (t.Status == TaskStatus.Faulted)
+                        else
                         {
                             tcs.SetResult(null);
                         }
@@ -512,7 +511,7 @@ namespace City.Helpers
         }
 
         /// <summary>
-        /// True only means the request completed; false means it faulted.
+        /// True only means the request completed; false means it faulted or was cancelled.
         /// </summary>
         public static async Task<bool> DeleteAnswer(string answerId)
         {
@@ -531,7 +530,7 @@ namespace City.Helpers
                         {
                             tcs.SetResult(true);
                         }
-                        if (t.Status == TaskStatus.Faulted)
+                        else
                         {
                             tcs.SetResult(false);
                         }
@@ -571,7 +570,7 @@ namespace City.Helpers
                         {
                             tcs.SetResult((bool)t.Result);
                         }
-                        if (t.Status == TaskStatus.Faulted)
+                        else
                         {
                             // A failed lookup reads as "not liked", so the UI shows an empty heart
                             // instead of an error.
@@ -609,7 +608,7 @@ namespace City.Helpers
                         {
                             tcs.SetResult(t.Result.ToObject<User>());
                         }
-                        if (t.Status == TaskStatus.Faulted)
+                        else
                         {
                             tcs.SetResult(null);
                         }
