@@ -178,6 +178,12 @@ public class AppJobTests
         vm.SelectedCity = App.CurrentUser.City;
         vm.Question.Content = "   ";
         Refused(() => vm.SendCommand.Execute(null), "Question text is required.");
+        var gus = App.CurrentUser;
+        App.CurrentUser = new User { Id = "no-longer-held" };
+        vm.Question.Content = "Anyone there?";
+        Refused(() => vm.SendCommand.Execute(null), "Something went wrong. Please try again.");
+        Assert.False(UserDialogs.Instance.IsLoading);
+        App.CurrentUser = gus;
         vm.CancelCommand.Execute(null);
         Until(() => Top is Dashboard);
 
@@ -221,7 +227,13 @@ public class AppJobTests
         list.Swipe(0);
         Tap((View)Find<Image>(list.SwipeView).Single().Parent);
         Until(() => detail.QuestionDetailsViewModel.CurrentQuestion.AnswerCount == 0, "answer count lowered");
+        Until(() => detail.QuestionDetailsViewModel.Answers.Count == 0 && !detail.QuestionDetailsViewModel.IsListVisible, "deleted answer gone");
         Assert.Empty(ServiceHelper.GetAnswersForQuestion(asked.Id).Result);
+        var stale = vm.Answers[0];
+        Tap(votes[0]);
+        Tap(votes[1]);
+        Until(() => !stale.VoteUpInProgress && !stale.VoteDownInProgress, "votes on a deleted answer ended");
+        Assert.Equal((1, 0), (stale.UpVotes, stale.DownVotes));
         detail.QuestionDetailsViewModel.DeleteQuestionCommand.Execute(null);
         Until(() => ServiceHelper.GetMyQuestions(hal.Id).Result.Count == 0, "question deleted");
     }
@@ -241,6 +253,14 @@ public class AppJobTests
         answer.PostNewAnswerCommand.Execute(null);
         Until(() => vm.Answers.Count == 1 && vm.CurrentQuestion.AnswerCount == 1, "answer listed");
         Assert.Same(detail, Top);
+
+        vm.NewAnswerCommand.Execute(null);
+        Until(() => Top is NewAnswer);
+        answer = ((NewAnswer)Top).NewAnswerViewModel;
+        answer.Answer.Content = "The river bank.";
+        ServiceHelper.DeleteQuestion(vm.CurrentQuestion.Id).Wait();
+        Refused(() => answer.PostNewAnswerCommand.Execute(null), "Something went wrong. Please try again.");
+        Assert.False(UserDialogs.Instance.IsLoading);
     }
 
     [Fact]

@@ -62,6 +62,11 @@ namespace City.ViewModels
                     UserDialogs.Instance.HideLoading();
                     await Application.Current.MainPage.Navigation.PopModalAsync();
                 }
+                else
+                {
+                    UserDialogs.Instance.HideLoading();
+                    await UserDialogs.Instance.AlertAsync("Something went wrong. Please try again.");
+                }
             }
             else
             {

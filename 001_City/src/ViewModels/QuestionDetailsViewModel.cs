@@ -139,8 +139,6 @@ namespace City.ViewModels
                         // The count is lowered here rather than reloaded, so it stays in step with
                         // the list without a second question fetch.
                         CurrentQuestion.AnswerCount = CurrentQuestion.AnswerCount - 1;
-                        // When the last answer is deleted, LoadAnswers gets an empty list and
-                        // leaves the old rows and IsListVisible as they were.
                         LoadAnswers();
                         return;
                     }
@@ -199,12 +197,14 @@ namespace City.ViewModels
                     UserId = App.CurrentUser?.Id
                 };
 
-                // If the service returns null, the next lines throw and VoteDownInProgress has
-                // already been set back to false.
+                // If the service returns null, the counts stay as they were.
                 var updatedAnswer = await ServiceHelper.VoteDownAnswer(answerVotes);
                 answer.VoteDownInProgress = false;
-                answer.UpVotes = updatedAnswer.UpVotes;
-                answer.DownVotes = updatedAnswer.DownVotes;
+                if (updatedAnswer != null)
+                {
+                    answer.UpVotes = updatedAnswer.UpVotes;
+                    answer.DownVotes = updatedAnswer.DownVotes;
+                }
             }
 
         }
@@ -222,8 +222,11 @@ namespace City.ViewModels
 
                 var updatedAnswer = await ServiceHelper.VoteUpAnswer(answerVotes);
                 answer.VoteUpInProgress = false;
-                answer.UpVotes = updatedAnswer.UpVotes;
-                answer.DownVotes = updatedAnswer.DownVotes;
+                if (updatedAnswer != null)
+                {
+                    answer.UpVotes = updatedAnswer.UpVotes;
+                    answer.DownVotes = updatedAnswer.DownVotes;
+                }
             }
         }
 
@@ -268,13 +271,13 @@ namespace City.ViewModels
         {
             var questionAnswers = await ServiceHelper.GetAnswersForQuestion(CurrentQuestion.Id);
 
-            // An empty or null result leaves the current rows and visibility unchanged.
-            if (questionAnswers != null && questionAnswers.Count > 0)
+            // A null result (a failed call) leaves the current rows and visibility unchanged.
+            if (questionAnswers != null)
             {
                 questionAnswers = questionAnswers.OrderBy(x => x.UpVotes).ToList();
                 Answers.Clear();
                 Answers.AddRange(questionAnswers, NotifyCollectionChangedAction.Add);
-                IsListVisible = true;
+                IsListVisible = questionAnswers.Count > 0;
             } 
         }
 
