@@ -39,13 +39,16 @@ namespace Plugin.Media.Abstractions
         Task<MediaFile> TakePhotoAsync(StoreCameraMediaOptions options);
     }
 
-    public class MediaFile
+    public class MediaFile : IDisposable
     {
         readonly string path;
 
         public MediaFile(string path) => this.path = path;
 
         public Stream GetStream() => File.OpenRead(path);
+
+        /// <summary>Holds no handle of its own here: each stream from GetStream is its caller's to dispose.</summary>
+        public void Dispose() { }
     }
 
     public class PickMediaOptions

@@ -1,5 +1,5 @@
 // Stand-in for Syncfusion's SfPullToRefresh (not served here). It draws nothing: PullableContent becomes its
-// content, and Pull() raises Refreshing as a user's pull would.
+// content, and Pull() enters the refreshing state and raises Refreshing as a user's pull would.
 using Xamarin.Forms;
 
 namespace Syncfusion.SfPullToRefresh.XForms
@@ -16,7 +16,11 @@ namespace Syncfusion.SfPullToRefresh.XForms
 
         public event EventHandler Refreshing;
 
-        public void Pull() => Refreshing?.Invoke(this, EventArgs.Empty);
+        public void Pull()
+        {
+            IsRefreshing = true;
+            Refreshing?.Invoke(this, EventArgs.Empty);
+        }
     }
 
     public enum TransitionType { SlideOnTop, Push }

@@ -293,6 +293,9 @@ public class AppJobTests
         var others = new UserProfile(other);
         Assert.Empty(others.ToolbarItems);
         Assert.Equal("Lou", others.UserProfileViewModel.CurrentUser.Name);
+        var refresh = Find<SfPullToRefresh>(others).Single();
+        refresh.Pull();
+        Assert.False(refresh.IsRefreshing);
 
         var page = new UserProfile(App.CurrentUser);
         var vm = page.UserProfileViewModel;
@@ -300,7 +303,7 @@ public class AppJobTests
         edit.Activate();
         Assert.True(vm.IsInEditMode);
         vm.CurrentUser.Name = "Maxine";
-        vm.CurrentUser.DOB = DateTime.Today.AddYears(-10);
+        vm.CurrentUser.DOB = DateTime.Today.AddYears(-18).AddDays(1);
         vm.SelectedGender = "Female";
         Refused(() => edit.Activate(), "Your Date of Birth should be at least 18 years ago.");
 

@@ -4,6 +4,7 @@ using City.Models;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using System;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
 
@@ -120,12 +121,13 @@ namespace City.ViewModels
             }
         }
 
-        public void UpdateCurrentUser()
+        public async Task UpdateCurrentUser()
         {
             UserDialogs.Instance.ShowLoading("Please Wait..");
-            // The update is not awaited, so the loading dialog closes before the local save has
-            // finished.
-            LocalAppUserHelper.UpdateLocalUserData(App.CurrentUser);
+            if (!await LocalAppUserHelper.UpdateLocalUserData(App.CurrentUser))
+            {
+                UserDialogs.Instance.Alert("Something went wrong. Please try again.");
+            }
             CurrentUser = App.CurrentUser;
             UserDialogs.Instance.HideLoading();
         }
@@ -169,7 +171,7 @@ namespace City.ViewModels
 
                 // The photo is shrunk to 15 percent size at 30 percent quality before it is
                 // uploaded.
-                MediaFile file = await CrossMedia.Current.PickPhotoAsync(new PickMediaOptions
+                using MediaFile file = await CrossMedia.Current.PickPhotoAsync(new PickMediaOptions
                 {
                     CustomPhotoSize = 15,
                     CompressionQuality = 30,
@@ -177,17 +179,18 @@ namespace City.ViewModels
 
                 if (file != null)
                 {
-                    var uri = await BlobStorageService.SaveBlockBlob(file.GetStream());
+                    using var stream = file.GetStream();
+                    var uri = await BlobStorageService.SaveBlockBlob(stream);
 
                     // Only the image URL on CurrentUser changes here. It is sent to the service
                     // when SaveUserData runs.
                     if(uri != null)
                     {
                         CurrentUser.Image = uri.Uri.ToString();
-                        IsBusy = false;
                     } 
                 }
 
+                IsBusy = false;
                 UserDialogs.Instance.HideLoading();
             }
             catch (Exception ex)
@@ -205,36 +208,37 @@ namespace City.ViewModels
             {
                 IsBusy = true;
                 await CrossMedia.Current.Initialize();
-                // The method returns here with IsBusy still true.
                 if (!CrossMedia.Current.IsCameraAvailable || !CrossMedia.Current.IsTakePhotoSupported)
                 {
+                    IsBusy = false;
                     UserDialogs.Instance.Alert("No Camera", ":( No camera available.", "OK");
                     return;
                 }
 
-                MediaFile file = await CrossMedia.Current.TakePhotoAsync(new StoreCameraMediaOptions
+                using MediaFile file = await CrossMedia.Current.TakePhotoAsync(new StoreCameraMediaOptions
                 {
                     CustomPhotoSize = 15,
                     CompressionQuality = 30,
                     AllowCropping = true,
                 });
 
-                // When the photo is cancelled, IsBusy stays true.
                 if (file == null)
+                {
+                    IsBusy = false;
                     return;
+                }
 
                 UserDialogs.Instance.ShowLoading("Please Wait..");
-                var stream = file.GetStream();
+                using var stream = file.GetStream();
 
-                var uri = await BlobStorageService.SaveBlockBlob(file.GetStream());
+                var uri = await BlobStorageService.SaveBlockBlob(stream);
 
-                // A null upload result leaves the loading dialog open.
                 if (uri != null)
                 {
                     CurrentUser.Image = uri.Uri.ToString();
-                    IsBusy = false;
-                    UserDialogs.Instance.HideLoading();
                 }
+                IsBusy = false;
+                UserDialogs.Instance.HideLoading();
             }
             catch (Exception ex)
             {
@@ -248,9 +252,8 @@ namespace City.ViewModels
         public async void SaveUserData()
         {
             var dob = CurrentUser.DOB;
-            // Only calendar years are compared. A birth date in December 2006 counts as 18 years
-            // during all of 2024, even before the birthday.
-            var yearsSinceDOBChosen = DateTime.Today.Year - CurrentUser.DOB.Year;
+            // Whole years, so a birthday still ahead this year does not count yet.
+            var yearsSinceDOBChosen = CurrentUser.Age;
 
             if(yearsSinceDOBChosen < 18)
             {
@@ -267,9 +270,13 @@ namespace City.ViewModels
             if(updatedUser !=null)
             {
                 CurrentUser = updatedUser;
-                LocalAppUserHelper.UpdateLocalUserData(CurrentUser);
+                await LocalAppUserHelper.UpdateLocalUserData(CurrentUser);
                 // The list is rebuilt so the picker shows the gender the server returned.
                 PopulateGenderList();
+            }
+            else
+            {
+                UserDialogs.Instance.Alert("Something went wrong. Please try again.");
             }
 
             UserDialogs.Instance.HideLoading();

@@ -87,16 +87,16 @@ namespace City.Views
             }
         }
 
-        private void PullToRefresh_Refreshing(object sender, EventArgs e)
+        private async void PullToRefresh_Refreshing(object sender, EventArgs e)
         {
             if (App.CurrentUser != null && UserProfileViewModel.CurrentUser != null && App.CurrentUser.Id.Equals(UserProfileViewModel.CurrentUser.Id))
             {
-                // The refresh runs only for the owner's profile, and IsRefreshing is cleared right
-                // after UpdateCurrentUser returns.
+                // The refresh runs only for the owner's profile; IsRefreshing is cleared for every
+                // profile, once UpdateCurrentUser has finished.
                 pullToRefresh.IsRefreshing = true;
-                UserProfileViewModel.UpdateCurrentUser();
-                pullToRefresh.IsRefreshing = false;
+                await UserProfileViewModel.UpdateCurrentUser();
             }
+            pullToRefresh.IsRefreshing = false;
         }
     }
 }
