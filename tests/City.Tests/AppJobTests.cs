@@ -117,7 +117,7 @@ public class AppJobTests
 
         var picker = Find<SfAutoComplete>(view).Single();
         picker.Text = "lond";
-        Until(() => vm.Cities.Count == 1);
+        Until(() => vm.Cities.SingleOrDefault()?.Name == "London", "London found");
         picker.SelectedItem = vm.Cities[0];
         Until(() => vm.SelectedCity.Name == "London" && !vm.RecentQuestions.Any(), "London's questions");
 
@@ -350,7 +350,7 @@ public class AppJobTests
         var page = (ManageMyCities)Top;
         var picker = Find<SfAutoComplete>(page).Single();
         picker.Text = "berl";
-        Until(() => page.ManageMyCitiesViewModel.Cities.Count == 1, "Berlin found");
+        Until(() => page.ManageMyCitiesViewModel.Cities.SingleOrDefault()?.Name == "Berlin", "Berlin found");
         picker.SelectedItem = page.ManageMyCitiesViewModel.Cities[0];
         page.ManageMyCitiesViewModel.SaveCommand.Execute(null);
         Until(() => ServiceHelper.GetUpdatedUserDetails(App.CurrentUser.Id).Result.City?.Name == "Berlin", "city saved");

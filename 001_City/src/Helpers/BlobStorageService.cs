@@ -47,9 +47,10 @@ namespace City.Helpers
             }
             catch (Exception)
             {
+                // A listing failure reaches the caller, so it is not mistaken for an empty
+                // container.
+                throw;
             }
-            // Any listing failure is swallowed, so the caller gets the items gathered so far,
-            // possibly an empty list.
             return items;
         }
 

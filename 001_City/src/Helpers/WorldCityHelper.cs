@@ -21,9 +21,8 @@ namespace City.Helpers
             using (var client = new HttpClient())
             {
                 client.BaseAddress = new Uri(Environment.GetEnvironmentVariable("CITY_PLACES_URL") ?? "https://maps.googleapis.com/maps/api/place/autocomplete/");
-                // The search term is inserted without URL encoding, so spaces or '&' in it change
-                // the query.
-                HttpResponseMessage response = await client.GetAsync($"json?input={searchTerm}&types=(cities)&key=YOUR_GOOGLE_PLACES_API_KEY&types=geocode" );
+                // The search term is URL encoded, so spaces or '&' in it stay part of the input.
+                HttpResponseMessage response = await client.GetAsync($"json?input={Uri.EscapeDataString(searchTerm)}&types=(cities)&key=YOUR_GOOGLE_PLACES_API_KEY&types=geocode" );
                 if (response.IsSuccessStatusCode)
                 {
                     await response.Content.ReadAsStringAsync().ContinueWith(t => {

@@ -48,7 +48,7 @@ namespace City.ViewModels
             var listView = obj as SfListView;
             listView.IsBusy = true;
             await Task.Delay(2500);
-            LoadQuestions(true);
+            await LoadQuestions(true);
             listView.IsBusy = false;
         }
 

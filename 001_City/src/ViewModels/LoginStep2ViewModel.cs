@@ -99,8 +99,8 @@ namespace City.ViewModels
         /// </summary>
         public async void LoadCities(string searchTerm)
         {
-            Cities.Clear();
             var responseCities = await WorldCityHelper.LoadWorldCities(searchTerm);
+            Cities.Clear();
             Cities.AddRange(responseCities, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
             SelectedCity = Cities.FirstOrDefault();
         }

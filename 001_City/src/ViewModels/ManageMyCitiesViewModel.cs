@@ -59,6 +59,7 @@ namespace City.ViewModels
 
                 UserDialogs.Instance.ShowLoading("Please Wait..");
                 //save the appropriate details in the database, also replace the local city name
+                var previousCity = App.CurrentUser.City;
                 App.CurrentUser.City = SelectedCity;
 
                 var serviceResponse = await ServiceHelper.UpdateUserCity(App.CurrentUser);
@@ -66,6 +67,11 @@ namespace City.ViewModels
                 if (serviceResponse != null)
                 {
                     LocalAppUserHelper.UpdateLocalUserData(App.CurrentUser);
+                }
+                else
+                {
+                    App.CurrentUser.City = previousCity;
+                    UserDialogs.Instance.Alert("Something went wrong. Please try again.");
                 }
 
             }
@@ -78,8 +84,8 @@ namespace City.ViewModels
         /// </summary>
         public async void LoadCities(string searchTerm)
         {
-            Cities.Clear();
             var responseCities = await WorldCityHelper.LoadWorldCities(searchTerm);
+            Cities.Clear();
             Cities.AddRange(responseCities, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
         }
     }

@@ -52,7 +52,7 @@ namespace City.ViewModels
             var listView = obj as SfListView;
             listView.IsBusy = true;
             await Task.Delay(2500);
-            LoadQuestions();
+            await LoadQuestions();
             listView.IsBusy = false;
         }
 

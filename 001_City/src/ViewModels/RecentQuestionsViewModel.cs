@@ -135,18 +135,16 @@ namespace City.ViewModels
             var eventListView = obj as SfListView;
             eventListView.IsBusy = true;
             await Task.Delay(2500);
-            LoadQuestions();
+            await LoadQuestions();
             eventListView.IsBusy = false;
         }
 
         public async void LoadCities(string searchTerm)
         {
-            // The old results are cleared before the await, so the list is empty while the search
-            // is running.
-            this.Cities.Clear();
-
             var cities = await WorldCityHelper.LoadWorldCities(searchTerm);
 
+            // The old results are cleared after the await, so overlapping searches do not add up.
+            this.Cities.Clear();
             Cities.AddRange(cities, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
         }
 

@@ -35,8 +35,12 @@ namespace City.Views
             if(text.Length == 4)
             {
                 // InputPin is set only once all four digits are present; shorter or cleared
-                // entries leave the previous pin in place.
+                // entries clear it.
                 LoginStep2ViewModel.InputPin = text;
+            }
+            else
+            {
+                LoginStep2ViewModel.InputPin = null;
             }
         }
 
